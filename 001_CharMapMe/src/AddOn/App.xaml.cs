@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace CharMapMe
+{
+    public partial class App : Application
+    {
+    }
+}

@@ -1,0 +1,160 @@
+using CharMapMe.Common;
+using CharMapMe.PluginsInterfaces;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
+
+namespace CharMapMe
+{
+    public partial class SearchChartagWindow : Window
+    {
+        public MainWindow MainWindow { get; set; }
+
+        public Brush SettingsBackground
+        {
+            get
+            {
+                return HiddenBorder.Background;
+            }
+            set
+            {
+                HiddenBorder.Background = value;
+            }
+        }
+        public Brush SettingsForeground
+        {
+            get
+            {
+                return HiddenBorder.Foreground;
+            }
+            set
+            {
+                HiddenBorder.Foreground = value;
+            }
+        }
+        public double SettingsFontSize
+        {
+            get
+            {
+                return HiddenBorder.FontSize;
+            }
+            set
+            {
+                HiddenBorder.FontSize = value;
+            }
+        }
+
+        public SearchChartagWindow()
+        {
+            InitializeComponent();
+
+            LoadChartags();
+            Discovery.DiscoverControlsGenerator(Resources["CharContextMenu"] as ContextMenu, CreateControl_Click);
+            Discovery.DiscoverImageExporter(Resources["CharContextMenu"] as ContextMenu, ExportAsImage_Click);
+        }
+
+        public void LoadChartags()
+        {
+            ChartagsList.ItemsSource = CharTagsManager.GetDistinctGlobalChartags();
+        }
+
+        private void ChartagsList_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            List<ChartagSaveElement> filtered = new List<ChartagSaveElement>();
+
+            var selectedItems = ChartagsList.SelectedItems;
+            if (selectedItems.Count > 0)
+            {
+                foreach (ChartagGlobalInfo chartag in selectedItems)
+                {
+                    var temp = CharTagsManager.GlobalCharTags.Where(gct => gct.SplittedTags.Contains(chartag.Tag));
+                    filtered.AddRange(temp);
+                }
+                var final = filtered.Distinct();
+                var count = final.Count();
+                Results.ItemsSource = final;
+                if (count > 0)
+                    ResultsLabel.Text = string.Format("Results ({0} chars found)", final.Count());
+                else
+                    ResultsLabel.Text = "Results (no chars found)";
+
+            }
+            else
+            {
+                Results.ItemsSource = null;
+                ResultsLabel.Text = "Results (no chartags selected)";
+            }
+        }
+
+        private void Results_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            if (Results.SelectedItem is null)
+            {
+                return;
+            }
+            var item = Results.SelectedItem as ChartagSaveElement;
+            MainWindow.Search(item);
+        }
+
+        private void Window_Closed(object sender, EventArgs e)
+        {
+            MainWindow.SearchWindow = null;
+        }
+
+        private void CreateControl_Click(object sender, RoutedEventArgs e)
+        {
+            MenuItem send = sender as MenuItem;
+            var data = send.DataContext as ChartagSaveElement;
+            var charElement = new CharElement((int)Convert.ToInt64(data.HexCode, 16));
+
+            var type = Type.GetType("CharMapMe.ControlsGenerator." + send.Tag.ToString());
+            if (!(type is null))
+            {
+                var page = Activator.CreateInstance(type) as IControlGenerator;
+                if (page != null)
+                {
+                    var fontName = MainWindow.SystemFonts.SelectedItem.ToString();
+                    var size = ((int)MainWindow.FontSizeSlider.Value).ToString();
+                    var backgroundHex = MainWindow.SelectBackgroundColor.SelectedColor.ToString();
+                    var foregroundHex = MainWindow.SelectForegroundColor.SelectedColor.ToString();
+
+                    var code = string.Empty;
+                    if (Settings.Default.UseColorsWhenGeneratingControls)
+                        code = page.Create(charElement, fontName, size, backgroundHex, foregroundHex);
+                    else
+                        code = page.Create(charElement, fontName, size);
+
+                    ShowCode(MainWindow.SelectBackgroundColor.SelectedColor, MainWindow.SelectForegroundColor.SelectedColor, code);
+                    
+                }
+                else
+                {
+                    MessageBox.Show("Error in creating control!", "Error!", MessageBoxButton.OK, MessageBoxImage.Error);
+                }
+            }
+            else
+            {
+                MessageBox.Show("Error in creating control!", "Error!", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
+        }
+
+        private void ExportAsImage_Click(object sender, RoutedEventArgs e)
+        {
+            MenuItem send = sender as MenuItem;
+            var type = Type.GetType("CharMapMe.CharImageExport." + send.Tag.ToString());
+            var page = Activator.CreateInstance(type) as ICharImageExport;
+            page.FontName = MainWindow.CurrentFamily.FamilyNames.FirstOrDefault().Value;
+            page.Export(sender);
+        }
+
+        private void ShowCode(Color? background, Color? foreground, string code)
+        {
+            var codeWindow = new CodeWindow(background.GetValueOrDefault(), foreground.GetValueOrDefault(), code);
+            codeWindow.ShowDialog();
+        }
+    }
+}

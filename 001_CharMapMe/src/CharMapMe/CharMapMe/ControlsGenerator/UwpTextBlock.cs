@@ -1,0 +1,28 @@
+using System;
+using CharMapMe.Common;
+using CharMapMe.PluginsInterfaces;
+
+namespace CharMapMe.ControlsGenerator {
+    [ControlGenerator("UWP", "Create TextBlock")]
+    public class UwpTextBlock : IControlGenerator {
+        public string Create(CharElement charElement, string fontFamily, string fontSize, string background, string foreground) {
+            string code = "&#x" + charElement.HexCode.Replace("0x", String.Empty).ToLower() + ";";
+
+            return string.Format("<TextBlock Text=\"{0}\" FontFamily=\"{1}\" FontSize=\"{2}\" Foreground=\"{3}\" />",
+                code, fontFamily, fontSize, foreground);
+        }
+
+        public string Create(CharElement charElement, string fontFamily, string fontSize) {
+            string code = "&#x" + charElement.HexCode.Replace("0x", String.Empty).ToLower() + ";";
+
+            return string.Format("<TextBlock Text=\"{0}\" FontFamily=\"{1}\" FontSize=\"{2}\" />", code, fontFamily,
+                fontSize);
+        }
+
+        public string Create(CharElement charElement, string fontFamily) {
+            string code = "&#x" + charElement.HexCode.Replace("0x", String.Empty).ToLower() + ";";
+
+            return string.Format("<TextBlock Text=\"{0}\" FontFamily=\"{1}\" />", code, fontFamily);
+        }
+    }
+}
