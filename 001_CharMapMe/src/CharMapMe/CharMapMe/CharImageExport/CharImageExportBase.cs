@@ -46,7 +46,7 @@ namespace CharMapMe.CharImageExport {
             Border border = null;
             try {
                 var menuItem = sender as MenuItem;
-                this.CharElement = menuItem.DataContext as CharElement;
+                this.CharElement = menuItem.DataContext as CharElement ?? this.CharElement;
 
                 border = (((menuItem.Parent as MenuItem)
                                 .Parent as ContextMenu)
