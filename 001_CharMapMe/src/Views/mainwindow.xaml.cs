@@ -153,6 +153,10 @@ namespace CharMapMe
 
             CurrentFamily = fontFamily;
 
+            Typefaces.ItemsSource = fontFamily.GetTypefaces().Select(typeface => new SelectableTypeface(typeface)).ToList();
+            Typefaces.SelectedIndex = 0;
+            currentTypeface = Typefaces.SelectedItem as SelectableTypeface;
+
             CalculateTotalPages();
 
             ShowFontFamily();
