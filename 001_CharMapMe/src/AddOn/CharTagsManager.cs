@@ -33,10 +33,14 @@ namespace CharMapMe
         {
             string fontName = fontFamily.ToString();
 
-            foreach (var ce in charElements.Where(ce => ce.HasTags))
+            foreach (var ce in charElements)
             {
                 var el = GlobalCharTags.FirstOrDefault(gct => gct.FontFamily == fontName && gct.HexCode == ce.HexCode);
-                if (el is null)
+                if (!ce.HasTags)
+                {
+                    GlobalCharTags.Remove(el);
+                }
+                else if (el is null)
                 {
                     var chartag = new ChartagSaveElement(fontName, ce.HexCode, ce.Tags);
                     GlobalCharTags.Add(chartag);
