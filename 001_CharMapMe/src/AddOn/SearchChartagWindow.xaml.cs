@@ -117,7 +117,7 @@ namespace CharMapMe
                 var page = Activator.CreateInstance(type) as IControlGenerator;
                 if (page != null)
                 {
-                    var fontName = MainWindow.SystemFonts.SelectedItem.ToString();
+                    var fontName = data.FontFamily;
                     var size = ((int)MainWindow.FontSizeSlider.Value).ToString();
                     var backgroundHex = MainWindow.SelectBackgroundColor.SelectedColor.ToString();
                     var foregroundHex = MainWindow.SelectForegroundColor.SelectedColor.ToString();
