@@ -538,7 +538,7 @@ namespace CharMapMe
                 var generator = Activator.CreateInstance(type) as IControlGenerator;
                 if (generator != null)
                 {
-                    string fontToUse = SystemFonts.SelectedItem.ToString();
+                    string fontToUse = CurrentFamily.ToString();
                     string fontSize = ((int)FontSizeSlider.Value).ToString();
                     string background = SelectBackgroundColor.SelectedColor.ToString();
                     string foreground = SelectForegroundColor.SelectedColor.ToString();
