@@ -147,7 +147,7 @@ namespace CharMapMe
             MenuItem send = sender as MenuItem;
             var type = Type.GetType("CharMapMe.CharImageExport." + send.Tag.ToString());
             var page = Activator.CreateInstance(type) as ICharImageExport;
-            page.FontName = MainWindow.CurrentFamily.FamilyNames.FirstOrDefault().Value;
+            page.FontName = (send.DataContext as ChartagSaveElement).FontFamily;
             page.CharElement = new CharElement((int)Convert.ToInt64((send.DataContext as ChartagSaveElement).HexCode, 16));
             page.Export(sender);
         }

@@ -198,7 +198,10 @@ namespace CharMapMe
 
             lista.FontFamily = CurrentFamily;
             lista.ItemsSource = currentCharElements;
-            lista.ScrollIntoView(lista.Items[0]);
+            if (lista.Items.Count > 0)
+            {
+                lista.ScrollIntoView(lista.Items[0]);
+            }
             lista.Visibility = Visibility.Visible;
 
             switch (Settings.Default.DoubleClickAction)
@@ -243,10 +246,13 @@ namespace CharMapMe
         /// </summary>
         private void CalculateTotalPagesAlgoritm()
         {
+            IDictionary<int, ushort> map = characterMap;
+            FontFamily family = CurrentFamily;
+            int characterPerPage = Settings.Default.CharacterPerPage;
             int counter = 0;
-            while (counter < characterMap.Keys.Count)
+            while (counter < map.Keys.Count)
             {
-                if (characterMap.Keys.ElementAt(counter) > 65535)
+                if (map.Keys.ElementAt(counter) > 65535)
                 {
                     break;
                 }
@@ -254,15 +260,22 @@ namespace CharMapMe
                 counter++;
             }
 
-            totalPages = counter / Settings.Default.CharacterPerPage;
+            int pages = counter / characterPerPage;
 
-            if ((counter % Settings.Default.CharacterPerPage) != 0)
+            if ((counter % characterPerPage) != 0)
             {
-                totalPages++;
+                pages++;
             }
 
-            Dispatcher.BeginInvoke(new Action(() =>
+            // only the count of the font and page size still shown sets the total pages, on the window's thread
+            Dispatcher.Invoke(new Action(() =>
             {
+                if (family != CurrentFamily || characterPerPage != Settings.Default.CharacterPerPage)
+                {
+                    return;
+                }
+
+                totalPages = pages;
                 CurrentFontName.Text = "Current Font : " + CurrentFamily.FamilyNames.FirstOrDefault().Value + " (" + counter + " characters)";
 
                 PageStatus.Text = string.Format("/ {0}", totalPages);
@@ -436,7 +449,7 @@ namespace CharMapMe
         /// </summary>
         private void NextPage_Click(object sender, RoutedEventArgs e)
         {
-            if (currentPage == totalPages)
+            if (currentPage >= totalPages)
             {
                 return;
             }
@@ -618,10 +631,18 @@ namespace CharMapMe
             {
                 PageStatus.Text = "/ **";
 
+                currentPage = 1;
+                PageIndicator.Text = currentPage.ToString();
+                Settings.Default.LastPage = currentPage;
                 Settings.Default.CharacterPerPage = newValue;
                 Settings.Default.Save();
 
                 CalculateTotalPages();
+
+                if (currentTypeface != null)
+                {
+                    ShowFontFamily();
+                }
             }
         }
 

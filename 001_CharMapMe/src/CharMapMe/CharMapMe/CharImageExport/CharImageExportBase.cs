@@ -27,7 +27,7 @@ namespace CharMapMe.CharImageExport {
             };
 
             if (saveFileDialog.ShowDialog() == true) {
-                using (var stream = File.OpenWrite(saveFileDialog.FileName)) {
+                using (var stream = File.Create(saveFileDialog.FileName)) {
                     encoder.Save(stream);
                 }
             }
