@@ -41,6 +41,13 @@ namespace CharMapMe.Tests
 
             element.ManageChartag("Vowels");
             Assert.False(element.HasTags);
+
+            // a tag inside another tag is a tag of its own
+            element.Tags = "Greek Letters";
+            element.ManageChartag("Letters");
+            Assert.Equal("Greek Letters,Letters", element.Tags);
+            element.ManageChartag("Letters");
+            Assert.Equal("Greek Letters", element.Tags);
         }
     }
 }

@@ -858,7 +858,7 @@ namespace CharMapMe
             Border currentElement = sender as Border;
             MenuItem currentMenuItem = currentElement.ContextMenu.Items.GetItemAt(5) as MenuItem;
             CharElement currentCharElement = currentElement.DataContext as CharElement;
-            currentMenuItem.IsChecked = currentCharElement.Tags.Contains("Favorites");
+            currentMenuItem.IsChecked = currentCharElement.Tags.Split(',').Contains("Favorites");
         }
     }
 }

@@ -72,13 +72,13 @@ namespace CharMapMe.Common
             {
                 Tags += tag;
             }
-            else if (!Tags.Contains(tag))
+            else if (!("," + Tags + ",").Contains("," + tag + ","))
             {
                 Tags += "," + tag;
             }
             else
             {
-                Tags = Tags.Replace(tag, string.Empty);
+                Tags = ("," + Tags + ",").Replace("," + tag + ",", ",");
             }
 
             // on retire les virgules inutiles, en double par exemple
