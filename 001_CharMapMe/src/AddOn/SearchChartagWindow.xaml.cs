@@ -145,10 +145,11 @@ namespace CharMapMe
         private void ExportAsImage_Click(object sender, RoutedEventArgs e)
         {
             MenuItem send = sender as MenuItem;
+            var data = send.DataContext as ChartagSaveElement;
             var type = Type.GetType("CharMapMe.CharImageExport." + send.Tag.ToString());
             var page = Activator.CreateInstance(type) as ICharImageExport;
-            page.FontName = (send.DataContext as ChartagSaveElement).FontFamily;
-            page.CharElement = new CharElement((int)Convert.ToInt64((send.DataContext as ChartagSaveElement).HexCode, 16));
+            page.FontName = data.FontFamily;
+            page.CharElement = new CharElement((int)Convert.ToInt64(data.HexCode, 16));
             page.Export(sender);
         }
 

@@ -267,7 +267,6 @@ namespace CharMapMe
                 pages++;
             }
 
-            // only the count of the font and page size still shown sets the total pages, on the window's thread
             Dispatcher.Invoke(new Action(() =>
             {
                 if (family != CurrentFamily || characterPerPage != Settings.Default.CharacterPerPage)
