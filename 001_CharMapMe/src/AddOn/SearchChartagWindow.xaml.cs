@@ -148,7 +148,7 @@ namespace CharMapMe
             var data = send.DataContext as ChartagSaveElement;
             var type = Type.GetType("CharMapMe.CharImageExport." + send.Tag.ToString());
             var page = Activator.CreateInstance(type) as ICharImageExport;
-            page.FontName = data.FontFamily;
+            page.FontName = new FontFamily(data.FontFamily).FamilyNames.FirstOrDefault().Value;
             page.CharElement = new CharElement((int)Convert.ToInt64(data.HexCode, 16));
             page.Export(sender);
         }
