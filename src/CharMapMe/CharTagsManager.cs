@@ -82,7 +82,7 @@ namespace CharMapMe
         }
         public static List<ChartagGlobalInfo> GetDistinctGlobalChartags()
         {
-            List<ChartagGlobalInfo> talarlist = new List<ChartagGlobalInfo>();
+            List<ChartagGlobalInfo> tagList = new List<ChartagGlobalInfo>();
             var chartagsEnumerable = GlobalCharTags.Select(gct => gct.Tags);
             foreach (var item in chartagsEnumerable)
             {
@@ -90,20 +90,20 @@ namespace CharMapMe
                 for (int i = 0; i < splitted.Length; i++)
                 {
                     var tag = splitted[i];
-                    var el = talarlist.FirstOrDefault(ctgi => ctgi.Tag == tag);
+                    var el = tagList.FirstOrDefault(ctgi => ctgi.Tag == tag);
                     if (el is null)
-                        talarlist.Add(new ChartagGlobalInfo(1, tag));
+                        tagList.Add(new ChartagGlobalInfo(1, tag));
                     else
                         el.Count++;
                 }
             }
-            talarlist = talarlist.OrderByDescending(ctgi => ctgi.Count).ThenBy(ctgi => ctgi.Tag).ToList();
-            if (talarlist.FirstOrDefault(gct => gct.Tag == FavoritesLabel) is null)
+            tagList = tagList.OrderByDescending(ctgi => ctgi.Count).ThenBy(ctgi => ctgi.Tag).ToList();
+            if (tagList.FirstOrDefault(gct => gct.Tag == FavoritesLabel) is null)
             {
-                talarlist.Insert(0, new ChartagGlobalInfo(0, FavoritesLabel));
+                tagList.Insert(0, new ChartagGlobalInfo(0, FavoritesLabel));
             }
 
-            return talarlist;
+            return tagList;
         }
     }
 }

@@ -24,7 +24,7 @@ namespace CharMapMe
 
             var subItems = new List<MenuItem>();
 
-            var m1 = contextMenu.Items[0] as MenuItem;
+            var createControlItem = contextMenu.Items[0] as MenuItem;
 
             foreach (var type in controlsGeneratorsTypes)
             {
@@ -34,30 +34,30 @@ namespace CharMapMe
                 if (attribute == null)
                     continue;
 
-                MenuItem m2 = null;
+                MenuItem groupItem = null;
 
-                foreach (var x in subItems)
+                foreach (var subItem in subItems)
                 {
-                    if (x.Header.ToString() != attribute.Group) continue;
+                    if (subItem.Header.ToString() != attribute.Group) continue;
 
-                    m2 = x;	// find the group
+                    groupItem = subItem;	// find the group
                     break;
                 }
 
-                if (m2 == null)
+                if (groupItem == null)
                 {
-                    m2 = new MenuItem { Header = attribute.Group };	// create a new group
-                    subItems.Add(m2);
+                    groupItem = new MenuItem { Header = attribute.Group };	// create a new group
+                    subItems.Add(groupItem);
                 }
 
-                var m3 = new MenuItem { Header = attribute.Description, Tag = type.Name };
-                m3.Click += callback;
-                m2.Items.Add(m3);
+                var generatorItem = new MenuItem { Header = attribute.Description, Tag = type.Name };
+                generatorItem.Click += callback;
+                groupItem.Items.Add(generatorItem);
             }
 
             // sort the submenus by group name...
             foreach (var item in subItems.OrderBy(mt => mt.Header.ToString()))
-                m1.Items.Add(item);
+                createControlItem.Items.Add(item);
         }
 
         public static void DiscoverImageExporter(ContextMenu contextMenu, RoutedEventHandler callback)
@@ -71,7 +71,7 @@ namespace CharMapMe
             if (!imageGeneratorsTypes.Any())
                 return;
 
-            var m1 = contextMenu.Items[1] as MenuItem;
+            var exportItem = contextMenu.Items[1] as MenuItem;
 
             foreach (var type in imageGeneratorsTypes)
             {
@@ -81,9 +81,9 @@ namespace CharMapMe
                 if (attribute == null)
                     continue;
 
-                var m3 = new MenuItem { Header = attribute.Description, Tag = type.Name };
-                m3.Click += callback;
-                m1.Items.Add(m3);
+                var exporterItem = new MenuItem { Header = attribute.Description, Tag = type.Name };
+                exporterItem.Click += callback;
+                exportItem.Items.Add(exporterItem);
             }
         }
     }
