@@ -71,14 +71,13 @@ namespace CharMapMe
             {
                 foreach (ChartagGlobalInfo chartag in selectedItems)
                 {
-                    var temp = CharTagsManager.GlobalCharTags.Where(gct => gct.SplittedTags.Contains(chartag.Tag));
-                    filtered.AddRange(temp);
+                    filtered.AddRange(CharTagsManager.GlobalCharTags.Where(gct => gct.SplittedTags.Contains(chartag.Tag)));
                 }
                 var final = filtered.Distinct();
                 var count = final.Count();
                 Results.ItemsSource = final;
                 if (count > 0)
-                    ResultsLabel.Text = string.Format("Results ({0} chars found)", final.Count());
+                    ResultsLabel.Text = string.Format("Results ({0} chars found)", count);
                 else
                     ResultsLabel.Text = "Results (no chars found)";
 
@@ -107,15 +106,15 @@ namespace CharMapMe
 
         private void CreateControl_Click(object sender, RoutedEventArgs e)
         {
-            MenuItem send = sender as MenuItem;
-            var data = send.DataContext as ChartagSaveElement;
+            MenuItem menuItem = sender as MenuItem;
+            var data = menuItem.DataContext as ChartagSaveElement;
             var charElement = new CharElement((int)Convert.ToInt64(data.HexCode, 16));
 
-            var type = Type.GetType("CharMapMe.ControlsGenerator." + send.Tag.ToString());
+            var type = Type.GetType("CharMapMe.ControlsGenerator." + menuItem.Tag.ToString());
             if (!(type is null))
             {
-                var page = Activator.CreateInstance(type) as IControlGenerator;
-                if (page != null)
+                var generator = Activator.CreateInstance(type) as IControlGenerator;
+                if (generator != null)
                 {
                     var fontName = data.FontFamily;
                     var size = ((int)MainWindow.FontSizeSlider.Value).ToString();
@@ -124,9 +123,9 @@ namespace CharMapMe
 
                     var code = string.Empty;
                     if (Settings.Default.UseColorsWhenGeneratingControls)
-                        code = page.Create(charElement, fontName, size, backgroundHex, foregroundHex);
+                        code = generator.Create(charElement, fontName, size, backgroundHex, foregroundHex);
                     else
-                        code = page.Create(charElement, fontName, size);
+                        code = generator.Create(charElement, fontName, size);
 
                     ShowCode(MainWindow.SelectBackgroundColor.SelectedColor, MainWindow.SelectForegroundColor.SelectedColor, code);
                     
@@ -144,13 +143,13 @@ namespace CharMapMe
 
         private void ExportAsImage_Click(object sender, RoutedEventArgs e)
         {
-            MenuItem send = sender as MenuItem;
-            var data = send.DataContext as ChartagSaveElement;
-            var type = Type.GetType("CharMapMe.CharImageExport." + send.Tag.ToString());
-            var page = Activator.CreateInstance(type) as ICharImageExport;
-            page.FontName = new FontFamily(data.FontFamily).FamilyNames.FirstOrDefault().Value;
-            page.CharElement = new CharElement((int)Convert.ToInt64(data.HexCode, 16));
-            page.Export(sender);
+            MenuItem menuItem = sender as MenuItem;
+            var data = menuItem.DataContext as ChartagSaveElement;
+            var type = Type.GetType("CharMapMe.CharImageExport." + menuItem.Tag.ToString());
+            var exporter = Activator.CreateInstance(type) as ICharImageExport;
+            exporter.FontName = new FontFamily(data.FontFamily).FamilyNames.FirstOrDefault().Value;
+            exporter.CharElement = new CharElement((int)Convert.ToInt64(data.HexCode, 16));
+            exporter.Export(sender);
         }
 
         private void ShowCode(Color? background, Color? foreground, string code)
