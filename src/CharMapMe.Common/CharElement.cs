@@ -27,7 +27,7 @@ namespace CharMapMe.Common
         {
             get
             {
-                return int.Parse((HexCode).Substring(2), NumberStyles.HexNumber);
+                return int.Parse(HexCode.Substring(2), NumberStyles.HexNumber);
             }
         }
 

@@ -13,7 +13,7 @@ namespace CharMapMe.Common
         {
             get
             {
-                return Convert.ToChar(int.Parse((this.HexCode).Substring(2), NumberStyles.HexNumber)).ToString();
+                return Convert.ToChar(int.Parse(this.HexCode.Substring(2), NumberStyles.HexNumber)).ToString();
             }
         }
 
